@@ -1,0 +1,10 @@
+namespace NativeDialogModes
+{
+	/// <summary>
+	/// Native dialog presentation modes.
+	/// </summary>
+	public enum eModes {
+		WEBVIEW_DIALOG_MODE,
+		FAST_APP_SWITCH_SHARE_DIALOG
+	};
+}
