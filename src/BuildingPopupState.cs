@@ -5,9 +5,6 @@ using IXBERO.Core;
 using LanvoRix;
 using LanvoRix.Tracking;
 using LanvoRix.Ads;
-using LanvoRix.Sound;
-using LanvoRix.Localisation;
-using LanvoRix.Achievements;
 
 /// <summary>
 /// Popup state for one placed building: shows its info and drives demolish, move, upgrade and the

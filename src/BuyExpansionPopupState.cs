@@ -1,7 +1,6 @@
 using UnityEngine;
 using IXBERO.Core;
 using LanvoRix;
-using LanvoRix.Localisation;
 using LanvoRix.Tracking;
 
 public class BuyExpansionPopupState : PopupBaseState {

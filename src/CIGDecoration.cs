@@ -4,7 +4,6 @@ using LanvoRix;
 using IXBERO;
 using IXBERO.Core;
 using System.Xml.XPath;
-using IXBEROExtentions;
 using System.Linq;
 
 public class CIGDecoration : CIGBuilding {
@@ -21,7 +20,7 @@ public class CIGDecoration : CIGBuilding {
 
     public override string InfoText (out bool requireRefresh, out bool canSpeedup)
     {
-        if (state == BuildingState.Construction)
+        if (state == BuildingState.Constructing)
         {
             var baseResult = base.InfoText(out requireRefresh, out canSpeedup);
             // During construction this shows the base happiness value rather than the current

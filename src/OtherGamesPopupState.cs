@@ -1,7 +1,6 @@
 using IXBERO.Core;
 using System.Collections.Generic;
 using UnityEngine;
-using IXBERO.Utility;
 using CrossSelling;
 
 public class OtherGamesPopupState : PopupBaseState

@@ -1,5 +1,4 @@
 using UnityEngine;
-using IXBERO.Utility;
 using IXBERO.Core;
 
 public class ReceiveRewardPopupState : PopupBaseState

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LanvoRix.Ads;
-using LanvoRix.Store;
 using LanvoRix.Tracking;
 
 namespace LanvoRix

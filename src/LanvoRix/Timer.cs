@@ -371,9 +371,8 @@ public class TimerManager : MonoBehaviour
 		}
 		
 		// The list is sorted, so the loop stops at the first timer that is not yet due. A timer
-		// cancelled here is removed from the list, so the next timer shifts into index i and is
-		// skipped this frame.
-		for (int i = 0; i < timers.Count && timers[i].FireTime <= Time.time; i++)
+		// cancelled here is removed from the list, so the next timer shifts into index i.
+		for (int i = 0; i < timers.Count && timers[i].FireTime <= Time.time; )
 		{
 			GameTimer timer = timers[i];
 			
@@ -391,6 +390,9 @@ public class TimerManager : MonoBehaviour
 			}
 			else
 				timer.Cancel();
+			
+			if (i < timers.Count && timers[i] == timer)
+				i++;
 		}
 	}
 	
@@ -405,7 +407,7 @@ public class TimerManager : MonoBehaviour
 			dirty = false;
 		}
 		
-		for (int i = 0; i < timers.Count && timers[i].FireTime.CompareTo(now) <= 0; i++)
+		for (int i = 0; i < timers.Count && timers[i].FireTime.CompareTo(now) <= 0; )
 		{
 			ClockTimer timer = timers[i];
 			
@@ -424,6 +426,9 @@ public class TimerManager : MonoBehaviour
 			}
 			else
 				timer.Cancel();
+			
+			if (i < timers.Count && timers[i] == timer)
+				i++;
 		}
 	}
 	

@@ -9,7 +9,7 @@ namespace LanvoRix.QuanoTro
 	/// Only the name, Sagid and the four scores persist in storage. The JSON form also carries ids,
 	/// signature, data and the cheater flag, but never ranks.
 	/// </summary>
-	public class ScoreRecord : IStorable
+	public class ScoreRecord : IStorable, IXBERO.Cloud.IScoreRecord
 	{
 		private const string UsernameKey = "Username";
 		private const string PrimaryScoreKey = "PrimaryScore";
@@ -36,6 +36,7 @@ namespace LanvoRix.QuanoTro
 		public int CountryRankPage { get; set; }
 		public int Rank { get; set; }
 		public int CountryRank { get; set; }
+		public bool IslandReady { get; set; }
 
 		private bool _isCheater;
 
