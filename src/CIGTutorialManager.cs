@@ -1,0 +1,63 @@
+using IXBERO.Core;
+using LanvoRix;
+using LanvoRix.Tracking;
+using UnityEngine;
+
+public enum CIGTutorialState {
+	BuildFarm,
+	BuildHouse,
+	BuildPark,
+	BuildPower,
+	Finished
+}
+
+/// <summary>
+/// The tutorial on /Island: each step asks for a building of one shop category and moves on once such
+/// a building on the island has finished its construction.
+/// </summary>
+public class CIGTutorialManager : MonoBehaviour {
+
+	public CIGTutorialState state = CIGTutorialState.BuildFarm;
+
+	public bool IsFinished {
+		get { return state == CIGTutorialState.Finished; }
+	}
+
+	public void QuitTutorial() {
+		if (IsFinished) {
+			return;
+		}
+		state = CIGTutorialState.Finished;
+		LanvoRix.Singleton<Trackers>.Instance.Track(new CompletedTutorial(true));
+	}
+
+	void Update() {
+		if (IsFinished) {
+			return;
+		}
+
+		CIGEnums.ShopType category = StepCategory(state);
+		foreach (CIGBuilding building in GetComponentsInChildren<CIGBuilding>(false)) {
+			if (building.state == BuildingState.Normal && building.shopType == category) {
+				state++;
+				if (IsFinished) {
+					LanvoRix.Singleton<Trackers>.Instance.Track(new CompletedTutorial(false));
+				}
+				return;
+			}
+		}
+	}
+
+	static CIGEnums.ShopType StepCategory(CIGTutorialState step) {
+		switch (step) {
+		case CIGTutorialState.BuildFarm:
+			return CIGEnums.ShopType.shop_commercial;
+		case CIGTutorialState.BuildHouse:
+			return CIGEnums.ShopType.shop_residential;
+		case CIGTutorialState.BuildPark:
+			return CIGEnums.ShopType.shop_decorations;
+		default:
+			return CIGEnums.ShopType.shop_power;
+		}
+	}
+}

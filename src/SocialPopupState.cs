@@ -1,0 +1,5 @@
+/// <summary>
+/// The invite-friends popup; its view shows the title only.
+/// </summary>
+public class SocialPopupState : PopupBaseState {
+}

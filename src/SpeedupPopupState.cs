@@ -1,0 +1,5 @@
+/// <summary>
+/// The time speed-up popup; its view shows the title only.
+/// </summary>
+public class SpeedupPopupState : PopupBaseState {
+}

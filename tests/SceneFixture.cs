@@ -1,0 +1,68 @@
+using UnityEngine;
+
+using IXBERO.Core;
+
+using Xunit;
+
+// The engine stand-in is static: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts a new game in the Game scene, as the loading screen would, and plays it as the start's commands
+/// do (Host.cs). Make one per test, or derive the test class from it.
+/// </summary>
+public class SceneFixture
+{
+	public SceneFixture()
+	{
+		Player.Reset();
+		Scenes.Register();
+		CIGLoadingScreen.MarkNewGame();
+		Assert.True(Host.LoadScene("Game"), "the Game scene did not load");
+	}
+
+	public T Find<T>() where T : Object
+	{
+		return Object.FindObjectOfType<T>();
+	}
+
+	/// <summary>
+	/// The state whose view is on top: the open popup, else the HUD's state.
+	/// </summary>
+	public State Top
+	{
+		get { return Host.Top(); }
+	}
+
+	/// <summary>
+	/// Like the start's click: calls the method of the state on top, then runs one frame.
+	/// </summary>
+	public object Click(string method, params object[] args)
+	{
+		object result = Host.Click(method, args);
+		Host.Frame();
+		return result;
+	}
+
+	public void Tap(string name)
+	{
+		Host.Tap(name);
+		Host.Frame();
+	}
+
+	public void Drag(string name, float dx, float dy)
+	{
+		Host.Drag(name, dx, dy);
+		Host.Frame();
+	}
+
+	public void Wait(float seconds)
+	{
+		Host.Wait(seconds);
+	}
+
+	public string Screen()
+	{
+		return Host.Screen();
+	}
+}
