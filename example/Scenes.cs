@@ -101,17 +101,17 @@ public static class Scenes
 	static void Buildings(CIGGameStats stats)
 	{
 		// name, shop, unlock level, cash (0: gold), housing, jobs, profit, power made, power needed, happiness, XP
-		Add(stats, Prefab<CIGBuilding>("House", CIGEnums.ShopType.shop_residential, 1, 1000, 20, 0, 0, 0, 5, 0, 10));
-		Add(stats, Prefab<CIGBuilding>("Apartments", CIGEnums.ShopType.shop_residential, 2, 4000, 60, 0, 0, 0, 15, 0, 30));
-		Add(stats, Prefab<CIGBuilding>("Villa", CIGEnums.ShopType.shop_residential, 5, 12000, 40, 0, 0, 0, 10, 5, 60));
-		Add(stats, Prefab<CIGBuilding>("Farm", CIGEnums.ShopType.shop_commercial, 1, 1500, 0, 15, 200, 0, 5, 0, 10));
-		Add(stats, Prefab<CIGBuilding>("Shop", CIGEnums.ShopType.shop_commercial, 2, 2500, 0, 25, 400, 0, 10, 0, 20));
-		Add(stats, Prefab<CIGBuilding>("School", CIGEnums.ShopType.shop_community, 3, 3000, 0, 10, 0, 0, 10, 20, 25));
-		Add(stats, Prefab<CIGCurrencyExchangeOffice>("ExchangeOffice", CIGEnums.ShopType.shop_community, 1, 2000, 0, 5, 0, 0, 5, 0, 15));
-		Add(stats, Prefab<CIGDecoration>("Park", CIGEnums.ShopType.shop_decorations, 1, 500, 0, 0, 0, 0, 0, 20, 5));
-		Add(stats, Prefab<CIGDecoration>("Statue", CIGEnums.ShopType.shop_decorations, 2, 0, 0, 0, 0, 0, 0, 50, 10));
-		Add(stats, Prefab<CIGBuilding>("PowerPlant", CIGEnums.ShopType.shop_power, 1, 3000, 0, 10, 0, 60, 0, 0, 20));
-		Add(stats, Prefab<CIGHydroStation>("HydroStation", CIGEnums.ShopType.shop_power, 2, 8000, 0, 5, 0, 150, 0, 0, 40));
+		stats.AllBuildings.Add(Prefab<CIGBuilding>("House", CIGEnums.ShopType.shop_residential, 1, 1000, 20, 0, 0, 0, 5, 0, 10));
+		stats.AllBuildings.Add(Prefab<CIGBuilding>("Apartments", CIGEnums.ShopType.shop_residential, 2, 4000, 60, 0, 0, 0, 15, 0, 30));
+		stats.AllBuildings.Add(Prefab<CIGBuilding>("Villa", CIGEnums.ShopType.shop_residential, 5, 12000, 40, 0, 0, 0, 10, 5, 60));
+		stats.AllBuildings.Add(Prefab<CIGBuilding>("Farm", CIGEnums.ShopType.shop_commercial, 1, 1500, 0, 15, 200, 0, 5, 0, 10));
+		stats.AllBuildings.Add(Prefab<CIGBuilding>("Shop", CIGEnums.ShopType.shop_commercial, 2, 2500, 0, 25, 400, 0, 10, 0, 20));
+		stats.AllBuildings.Add(Prefab<CIGBuilding>("School", CIGEnums.ShopType.shop_community, 3, 3000, 0, 10, 0, 0, 10, 20, 25));
+		stats.AllBuildings.Add(Prefab<CIGCurrencyExchangeOffice>("ExchangeOffice", CIGEnums.ShopType.shop_community, 1, 2000, 0, 5, 0, 0, 5, 0, 15));
+		stats.AllBuildings.Add(Prefab<CIGDecoration>("Park", CIGEnums.ShopType.shop_decorations, 1, 500, 0, 0, 0, 0, 0, 20, 5));
+		stats.AllBuildings.Add(Prefab<CIGDecoration>("Statue", CIGEnums.ShopType.shop_decorations, 2, 0, 0, 0, 0, 0, 0, 50, 10));
+		stats.AllBuildings.Add(Prefab<CIGBuilding>("PowerPlant", CIGEnums.ShopType.shop_power, 1, 3000, 0, 10, 0, 60, 0, 0, 20));
+		stats.AllBuildings.Add(Prefab<CIGHydroStation>("HydroStation", CIGEnums.ShopType.shop_power, 2, 8000, 0, 5, 0, 150, 0, 0, 40));
 
 		// The apartments can be upgraded and are activated by their first upgrade; the shop has a popup image.
 		CIGBuilding apartments = stats.AllBuildings.Find(b => b.name == "Apartments");
@@ -119,11 +119,6 @@ public static class Scenes
 		apartments.gameObject.AddComponent<ActivatableBuilding>();
 		CIGBuilding shop = stats.AllBuildings.Find(b => b.name == "Shop");
 		shop.gameObject.AddComponent<PopupImage>().sprite = new Sprite("Shop_popup", 300, 200);
-	}
-
-	static void Add(CIGGameStats stats, CIGBuilding prefab)
-	{
-		stats.AllBuildings.Add(prefab);
 	}
 
 	static GameObject Road(string name, int cash)

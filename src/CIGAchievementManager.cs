@@ -389,9 +389,8 @@ public class CIGAchievementManager : AchievementManager
                 // WatchVideoAds has a single tier, so it is reset right after it is reached. That
                 // makes it repeatable for every fully watched video, as long as
                 // IsActiveAchievement allows it.
-                WatchVideoAds.Reset();
-
                 Singleton<Trackers>.Instance.Track(new LanvoRix.Tracking.UnlockedAchievement(string.Format("Watch {0} videos", achievement.Value)));
+                WatchVideoAds.Reset();
             }
 
             // This fires only on the step that reaches the 50 tier. The Employees tiers contain

@@ -12,8 +12,8 @@ public enum CIGTutorialState {
 }
 
 /// <summary>
-/// The tutorial on /Island: each step asks for a building of one shop category and moves on once such
-/// a building on the island has finished its construction.
+/// The tutorial on /Island: each step asks for a building of one shop category and moves on once a
+/// building of that category has finished its construction during the step.
 /// </summary>
 public class CIGTutorialManager : MonoBehaviour {
 
@@ -31,19 +31,31 @@ public class CIGTutorialManager : MonoBehaviour {
 		LanvoRix.Singleton<Trackers>.Instance.Track(new CompletedTutorial(true));
 	}
 
+	/// <summary>
+	/// How many buildings of the step's category stood when the step began; -1 before it is counted.
+	/// </summary>
+	int builtAtStepStart = -1;
+
 	void Update() {
 		if (IsFinished) {
 			return;
 		}
 
 		CIGEnums.ShopType category = StepCategory(state);
+		int built = 0;
 		foreach (CIGBuilding building in GetComponentsInChildren<CIGBuilding>(false)) {
 			if (building.state == BuildingState.Normal && building.shopType == category) {
-				state++;
-				if (IsFinished) {
-					LanvoRix.Singleton<Trackers>.Instance.Track(new CompletedTutorial(false));
-				}
-				return;
+				built++;
+			}
+		}
+
+		if (builtAtStepStart < 0 || built < builtAtStepStart) {
+			builtAtStepStart = built;
+		} else if (built > builtAtStepStart) {
+			state++;
+			builtAtStepStart = -1;
+			if (IsFinished) {
+				LanvoRix.Singleton<Trackers>.Instance.Track(new CompletedTutorial(false));
 			}
 		}
 	}

@@ -20,7 +20,7 @@ namespace IXBERO.Cloud
 			_entries = entries.OrderByDescending(e => e.PrimaryScore)
 				.ThenByDescending(e => e.SecondaryScore)
 				.ThenByDescending(e => e.TertiaryScore)
-				
+				.ThenByDescending(e => e.QuaternaryScore)
 				.ToList();
 			FirstRank = firstRank;
 		}
