@@ -23,6 +23,7 @@ public class ShopPopupState : PopupBaseState {
 		base.Init();
 		gameState = GameObject.Find("/Island").GetComponent<CIGGameState>();
 
+		// The platform's billing; the billing stand-in when none is registered.
 		billing = ServiceLocator.Find<IIAP>();
 		if (billing == null) {
 			billing = new StoreBilling();

@@ -87,15 +87,5 @@ namespace LanvoRix
 			}
 			return result;
 		}
-
-		public override string ToString()
-		{
-			List<string> parts = new List<string>();
-			foreach (KeyValuePair<string, decimal> pair in _values)
-			{
-				parts.Add(pair.Key + " " + pair.Value);
-			}
-			return string.Join(", ", parts.ToArray());
-		}
 	}
 }

@@ -83,6 +83,8 @@ namespace UnityEngine
 				{
 					stack.Pop();
 					done = stack.Count == 0;
+					// Those waiting for this one go on in the same frame.
+					if (done) foreach (Coroutine c in Player.coroutines.ToArray()) if (c.waitFor == this && !c.done) c.Step();
 					continue;
 				}
 				object y = top.Current;

@@ -35,7 +35,7 @@ namespace UnityEngine
 		public static void Tick(float seconds)
 		{
 			Time.deltaTime = seconds;
-			Time.time += seconds;
+			Time.now += seconds;
 			Time.frameCount++;
 			keysNow.Clear();
 			keysNow.UnionWith(keysNext);
@@ -88,7 +88,7 @@ namespace UnityEngine
 			inFrame = false;
 			deferAwake = 0;
 			QuitRequested = false;
-			Time.time = Time.deltaTime = Time.frameCount = 0;
+			Time.now = Time.deltaTime = Time.frameCount = 0;
 			Random.generator = new System.Random();
 			Resetting?.Invoke();
 		}
@@ -195,7 +195,9 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time { get; internal set; }
+		internal static double now;
+		/// <summary>Game time: the seconds of all ticks, added up in double precision.</summary>
+		public static float time { get { return (float)now; } }
 		public static float deltaTime { get; internal set; }
 		public static int frameCount { get; internal set; }
 	}
