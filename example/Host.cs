@@ -222,7 +222,7 @@ public static class Host
 		foreach (MonoBehaviour widget in transform.GetComponents<MonoBehaviour>())
 		{
 			string line = null;
-			if (widget is UIWidget && !widget.enabled)
+			if (!widget.enabled)
 			{
 				continue;
 			}
