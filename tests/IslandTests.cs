@@ -13,33 +13,11 @@ using Xunit;
 /// </summary>
 public class IslandTests : SceneFixture
 {
-	CIGGameState Game { get { return Find<CIGGameState>(); } }
-
 	CIGAchievementManager Achievements { get { return Find<CIGAchievementManager>(); } }
-
-	decimal Balance(string currency)
-	{
-		return Game.Balance.GetValue(currency);
-	}
 
 	CIGBuilding Prefab(string name)
 	{
 		return SingletonMonobehaviour<CIGGameStats>.Instance.AllBuildings.Single(b => b.name == name);
-	}
-
-	T OnTop<T>() where T : State
-	{
-		T state = Top as T;
-		Assert.True(state != null, "on top: " + Top.GetType().Name);
-		return state;
-	}
-
-	void CloseAllPopups()
-	{
-		while (Host.Popup() != null)
-		{
-			Click("ClosePopup");
-		}
 	}
 
 	/// <summary>

@@ -12,29 +12,7 @@ using Xunit;
 
 public class PopupTests : SceneFixture
 {
-	CIGGameState Game { get { return Find<CIGGameState>(); } }
-
 	PopupManager Popups { get { return SingletonMonobehaviour<PopupManager>.Instance; } }
-
-	decimal Balance(string currency)
-	{
-		return Game.Balance.GetValue(currency);
-	}
-
-	T OnTop<T>() where T : State
-	{
-		T state = Top as T;
-		Assert.True(state != null, "on top: " + Top.GetType().Name);
-		return state;
-	}
-
-	void CloseAllPopups()
-	{
-		while (Host.Popup() != null)
-		{
-			Click("ClosePopup");
-		}
-	}
 
 	/// <summary>
 	/// Buys the shop tab's tile at index, places it and waits until it is built.

@@ -26,6 +26,28 @@ public class SceneFixture
 		return Object.FindObjectOfType<T>();
 	}
 
+	public CIGGameState Game { get { return Find<CIGGameState>(); } }
+
+	public decimal Balance(string currency)
+	{
+		return Game.Balance.GetValue(currency);
+	}
+
+	public T OnTop<T>() where T : State
+	{
+		T state = Top as T;
+		Assert.True(state != null, "on top: " + Top.GetType().Name);
+		return state;
+	}
+
+	public void CloseAllPopups()
+	{
+		while (Host.Popup() != null)
+		{
+			Click("ClosePopup");
+		}
+	}
+
 	/// <summary>
 	/// The state whose view is on top: the open popup, else the HUD's state.
 	/// </summary>
