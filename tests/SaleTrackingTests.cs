@@ -90,6 +90,30 @@ public class SaleTrackingTests : IDisposable
 		Assert.Equal(DateTime.MaxValue, sale.Expiration);
 	}
 
+	[Theory]
+	[InlineData("50%", 2000)]
+	[InlineData("150%", 6000)]
+	[InlineData("75%", 4000)]
+	public void ServersSpeedupFactorScalesTheCashSpeedup(string factor, int cash)
+	{
+		GameServer.SetProperties(new Dictionary<string, string> { { "succf", factor } });
+		SceneFixture game = new SceneFixture();
+		game.Click("OpenShopPopup");
+		game.Click("OpenShop", CIGEnums.ShopType.shop_residential);
+		game.Click("ClickItem", 0);
+		game.Click("BuyBuilding");
+		CIGBuilding house = game.Find<CIGBuilding>();
+		house.constructionDuration = 4 * 3600f + 0.1f;
+		house.xp = 0;
+		game.Click("OKClicked");
+		game.Tap("House");
+		decimal before = game.Balance("Cash");
+
+		game.Click("SpeedupCash");
+
+		Assert.Equal(cash, (int)Math.Round(before - game.Balance("Cash")));
+	}
+
 	[Fact]
 	public void GameEventsAreTrackedOnceByEachTrackerTheyConvertTo()
 	{
