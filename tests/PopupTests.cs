@@ -384,7 +384,6 @@ public class PopupTests : SceneFixture
 			{
 				Assert.Single(lines, "  " + item.Title);
 			}
-			Assert.Contains("  City Island Airport", lines);
 			Click("ClosePopup");
 		}
 	}

@@ -12,7 +12,7 @@ namespace CrossSelling
 		public ObneVexGame Game { get; private set; }
 
 		/// <summary>
-		/// The enum name in words ("CityIslandAirport" -> "City Island Airport").
+		/// The enum name in words, a space before each capital or digit that follows a small letter.
 		/// </summary>
 		public string Title { get; private set; }
 
