@@ -95,25 +95,29 @@ public static class Host
 		{
 			throw new InvalidOperationException("no state is on top");
 		}
-		foreach (MethodInfo info in state.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
+		// A button calls its state, or else its view (a view's own button, such as a form's link to another).
+		foreach (object target in new object[] { state, state.View })
 		{
-			ParameterInfo[] parameters = info.GetParameters();
-			if (info.Name != method || parameters.Length != args.Length)
+			foreach (MethodInfo info in target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
 			{
-				continue;
-			}
-			object[] values = new object[args.Length];
-			for (int i = 0; i < args.Length; i++)
-			{
-				values[i] = ToType(args[i], parameters[i].ParameterType);
-			}
-			try
-			{
-				return info.Invoke(state, values);
-			}
-			catch (TargetInvocationException e)
-			{
-				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				ParameterInfo[] parameters = info.GetParameters();
+				if (info.Name != method || parameters.Length != args.Length)
+				{
+					continue;
+				}
+				object[] values = new object[args.Length];
+				for (int i = 0; i < args.Length; i++)
+				{
+					values[i] = ToType(args[i], parameters[i].ParameterType);
+				}
+				try
+				{
+					return info.Invoke(target, values);
+				}
+				catch (TargetInvocationException e)
+				{
+					ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				}
 			}
 		}
 		throw new MissingMethodException(string.Format("{0} has no {1} with {2} arguments", state.GetType().Name, method, args.Length));

@@ -14,7 +14,15 @@ public class SSPLoginPopupView : View {
 		button = AddButton("TryLogin", null);
 		busy = AddLabel("Busy", Localization.Get("ssp_busy")).gameObject;
 		busy.SetActive(false);
+		AddButton("OpenCreatePopup", Localization.Get("ssp_create_title"));
 		AddButton("ClosePopup", null);
+	}
+
+	/// <summary>
+	/// The form's link to a new account: this popup closes, then the create popup opens.
+	/// </summary>
+	public void OpenCreatePopup() {
+		GetComponent<SSPLoginPopupState>().ClosePopup(() => SingletonMonobehaviour<PopupManager>.Instance.RequestFirstPopup<SSPCreatePopupState>(null));
 	}
 
 	public void QuanoTroIsBusy(bool busy) {
