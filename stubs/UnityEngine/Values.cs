@@ -62,7 +62,6 @@ namespace UnityEngine
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static float Clamp01(float value) { return Math.Min(Math.Max(value, 0f), 1f); }
 	}
 
 	public static class Random
