@@ -86,6 +86,25 @@ public class CoreTests
 		Assert.Equal(0, cancelled);
 	}
 
+	[Fact]
+	public void AClockTimerWithoutAKindIsALocalOne()
+	{
+		TimerManager timers = NewTimerManager();
+		var log = new List<string>();
+		DateTime pastWithoutKind = DateTime.SpecifyKind(DateTime.Now.AddSeconds(-1), DateTimeKind.Unspecified);
+		Timer hourly = timers.CreateClockTimer(pastWithoutKind, TimeSpan.FromHours(1), () => log.Add("hourly@" + Time.frameCount));
+		timers.CreateClockTimer(DateTime.Now.AddSeconds(0.3), () => log.Add("once@" + Time.frameCount));
+
+		Frames(1);
+		System.Threading.Thread.Sleep(350);
+		Frames(1);
+		hourly.Cancel();
+
+		Assert.Equal(new[] { "hourly@1", "once@2" }, log);
+		var local = (System.Collections.IList)typeof(TimerManager).GetField("_localClockTimers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(timers);
+		Assert.Empty(local);
+	}
+
 	static IEnumerator<IYieldStatement> Steps(List<string> log, string name, int frames)
 	{
 		for (int i = 0; i < frames; i++) {

@@ -136,14 +136,14 @@ public class TimerManager : MonoBehaviour
 			set
 			{
 				_fireTime = value;
-				// Unspecified kinds mark no list dirty. AddClockTimerToSchedule treats such timers
-				// as local for list choice only.
+				// Unspecified kinds are filed in the local list, as AddClockTimerToSchedule does.
 				switch (_fireTime.Kind)
 				{
 					case DateTimeKind.Utc:
 						Instance._utcClockTimersDirty = true;
 						break;
 					
+					case DateTimeKind.Unspecified:
 					case DateTimeKind.Local:
 						Instance._localClockTimersDirty = true;
 						break;
@@ -168,14 +168,13 @@ public class TimerManager : MonoBehaviour
 		{
 			if (!_cancelled && _instance != null)
 			{
-				// An Unspecified fire time matches neither case, so that timer is never removed
-				// from the local list here.
 				switch (_fireTime.Kind)
 				{
 					case DateTimeKind.Utc:
 						_instance._utcClockTimers.Remove(this);
 						break;
 					
+					case DateTimeKind.Unspecified:
 					case DateTimeKind.Local:
 						_instance._localClockTimers.Remove(this);
 						break;
