@@ -9,23 +9,24 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 using IXBERO.Core;
+using LanvoRix;
 
 /// <summary>
 /// The engine's part of playing from text, shared by Program and the tests: runs frames, hands the
-/// player's button clicks, taps, drags and keys to the scene, and prints what the HUD and the open popup
-/// show.
+/// player's button clicks, taps, drags and keys to the scene, and prints what the HUD, the open popup and
+/// the island show.
 /// </summary>
 public static class Host
 {
 	public const float FrameSeconds = 0.1f;
 
 	public const string Help =
-		"click <Method> [args]  call a method of the state whose view is on top\n" +
+		"click <Method> [args]  press the button [Method] or [Method args] of the view on top\n" +
 		"tap <object>           tap the first active object whose name starts so\n" +
 		"drag <object> <dx> <dy>\n" +
 		"key <KeyCode>          press a key for one frame\n" +
 		"wait <seconds>         let game time pass in frames of 0.1 s\n" +
-		"show                   print the screen\n" +
+		"show                   print the screen and the island\n" +
 		"help";
 
 	public static void Frame()
@@ -85,8 +86,10 @@ public static class Host
 	}
 
 	/// <summary>
-	/// Calls a public method of the state on top as its button would; the overload is picked by the
-	/// number of arguments, each converted to its parameter's type (enum names, numbers, text).
+	/// Presses a button of the view on top: one named the method, or the method and its arguments as typed,
+	/// that is active and enabled. It calls that public method of the state as the button would; the
+	/// overload is picked by the number of arguments, each converted to its parameter's type (enum names,
+	/// numbers, text).
 	/// </summary>
 	public static object Click(string method, params object[] args)
 	{
@@ -94,6 +97,11 @@ public static class Host
 		if (state == null)
 		{
 			throw new InvalidOperationException("no state is on top");
+		}
+		string withArgs = (method + " " + string.Join(" ", Array.ConvertAll(args, arg => Convert.ToString(arg, CultureInfo.InvariantCulture)))).TrimEnd();
+		if (!HasButton(state.View.transform, method, withArgs))
+		{
+			throw new MissingMemberException(string.Format("{0} shows no button [{1}]", state.GetType().Name, withArgs));
 		}
 		// A button calls its state, or else its view (a view's own button, such as a form's link to another).
 		foreach (object target in new object[] { state, state.View })
@@ -121,6 +129,27 @@ public static class Host
 			}
 		}
 		throw new MissingMethodException(string.Format("{0} has no {1} with {2} arguments", state.GetType().Name, method, args.Length));
+	}
+
+	static bool HasButton(Transform transform, string name, string nameWithArgs)
+	{
+		if (!transform.gameObject.activeSelf)
+		{
+			return false;
+		}
+		UIButton button = transform.GetComponent<UIButton>();
+		if (button != null && button.enabled && button.isEnabled && (transform.name == name || transform.name == nameWithArgs))
+		{
+			return true;
+		}
+		for (int i = 0; i < transform.childCount; i++)
+		{
+			if (HasButton(transform.GetChild(i), name, nameWithArgs))
+			{
+				return true;
+			}
+		}
+		return false;
 	}
 
 	static object ToType(object arg, Type type)
@@ -190,7 +219,7 @@ public static class Host
 
 	/// <summary>
 	/// The HUD's view and the open popup's view: each active widget on a line, a label's text, a sprite's
-	/// name, a button's name in brackets.
+	/// name, a button's name in brackets. Then the island's objects, one a line.
 	/// </summary>
 	public static string Screen()
 	{
@@ -203,7 +232,40 @@ public static class Host
 			text.Append("== ").Append(popup.GetType().Name).Append(" ==\n");
 			AppendWidgets(text, popup);
 		}
+		AppendIsland(text);
 		return text.ToString();
+	}
+
+	/// <summary>
+	/// Each active child of /Island: its name; for a building its state, grid position, mirrored, hidden
+	/// (its renderer off) and the level its label shows.
+	/// </summary>
+	static void AppendIsland(StringBuilder text)
+	{
+		GameObject island = GameObject.Find("/Island");
+		if (island == null)
+		{
+			return;
+		}
+		text.Append("== Island ==\n");
+		foreach (Transform child in island.transform)
+		{
+			if (!child.gameObject.activeSelf)
+			{
+				continue;
+			}
+			text.Append("  ").Append(child.name);
+			CIGBuilding building = child.GetComponent<CIGBuilding>();
+			if (building != null)
+			{
+				text.Append(string.Format(CultureInfo.InvariantCulture, " {0} at {1}, {2}", building.state, child.localPosition.x, child.localPosition.y));
+				text.Append(child.localScale.x < 0f ? " mirrored" : "");
+				text.Append(child.GetComponent<SpriteRenderer>().enabled ? "" : " hidden");
+				Transform label = child.GetComponent<UpgradableBuilding>() != null ? child.Find("LevelLabel") : null;
+				text.Append(label != null && label.gameObject.activeSelf ? " level " + label.GetComponent<UILabel>().text : "");
+			}
+			text.Append("\n");
+		}
 	}
 
 	static void AppendWidgets(StringBuilder text, State state)

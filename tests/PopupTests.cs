@@ -152,9 +152,8 @@ public class PopupTests : SceneFixture
 		Assert.Contains(Localization.Get("level") + " 2", screen);
 		Assert.DoesNotContain(Localization.Get("building_farm"), screen);
 
-		// Apartments (level 2) are locked: the tile does not react.
-		Click("ClickItem", 1);
-		OnTop<ShopPopupState>();
+		// Apartments (level 2) are locked: the tile has no button to press.
+		Assert.DoesNotContain("[ClickItem 1]", screen);
 
 		Click("ClickItem", 0);
 		OnTop<BuyBuildingPopupState>();
@@ -304,11 +303,6 @@ public class PopupTests : SceneFixture
 			OnTop<LanguagePopupState>();
 			Assert.Contains("[SelectLanguage Deutsch]", Screen());
 
-			Click("SelectLanguage", "Klingon");
-			OnTop<SettingsPopupState>();
-			Assert.Equal("English", CIGSettings.Instance.Language.Name);
-
-			Click("OpenLanguages");
 			Click("SelectLanguage", "Deutsch");
 			OnTop<SettingsPopupState>();
 			Assert.Equal("Deutsch", CIGSettings.Instance.Language.Name);

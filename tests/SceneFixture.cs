@@ -1,6 +1,9 @@
+using System.Reflection;
+
 using UnityEngine;
 
 using IXBERO.Core;
+using LanvoRix.Ads;
 
 using Xunit;
 
@@ -16,6 +19,9 @@ public class SceneFixture
 	public SceneFixture()
 	{
 		Player.Reset();
+		// The video rewards outlive a test's player, as a new game's do not: no video is watched yet.
+		typeof(VideoRewards2Manager).GetField("_lastWatched", BindingFlags.NonPublic | BindingFlags.Instance)
+			.SetValue(LanvoRix.Singleton<VideoRewards2Manager>.Instance, -1f);
 		Scenes.Register();
 		CIGLoadingScreen.MarkNewGame();
 		Assert.True(Host.LoadScene("Game"), "the Game scene did not load");
