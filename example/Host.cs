@@ -99,7 +99,9 @@ public static class Host
 			throw new InvalidOperationException("no state is on top");
 		}
 		string withArgs = (method + " " + string.Join(" ", Array.ConvertAll(args, arg => Convert.ToString(arg, CultureInfo.InvariantCulture)))).TrimEnd();
-		if (!HasButton(state.View.transform, method, withArgs))
+		GameObject shown = Find(state.View.transform, withArgs, true) ?? Find(state.View.transform, method, true);
+		UIButton button = shown != null ? shown.GetComponent<UIButton>() : null;
+		if (button == null || !button.enabled || !button.isEnabled)
 		{
 			throw new MissingMemberException(string.Format("{0} shows no button [{1}]", state.GetType().Name, withArgs));
 		}
@@ -129,27 +131,6 @@ public static class Host
 			}
 		}
 		throw new MissingMethodException(string.Format("{0} has no {1} with {2} arguments", state.GetType().Name, method, args.Length));
-	}
-
-	static bool HasButton(Transform transform, string name, string nameWithArgs)
-	{
-		if (!transform.gameObject.activeSelf)
-		{
-			return false;
-		}
-		UIButton button = transform.GetComponent<UIButton>();
-		if (button != null && button.enabled && button.isEnabled && (transform.name == name || transform.name == nameWithArgs))
-		{
-			return true;
-		}
-		for (int i = 0; i < transform.childCount; i++)
-		{
-			if (HasButton(transform.GetChild(i), name, nameWithArgs))
-			{
-				return true;
-			}
-		}
-		return false;
 	}
 
 	static object ToType(object arg, Type type)
