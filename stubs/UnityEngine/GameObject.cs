@@ -47,9 +47,15 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		/// <summary>Awake (and OnEnable) run at once on an active object, else when it is first activated.</summary>
+		/// <summary>Awake (and OnEnable) run at once on an active object, else when it is first activated. As in the
+		/// engine, the bare MonoBehaviour is no script and is not added.</summary>
 		public Component AddComponent(Type componentType)
 		{
+			if (componentType == typeof(MonoBehaviour))
+			{
+				Debug.LogError("Can't add the MonoBehaviour base class to '" + name + "'");
+				return null;
+			}
 			Component c = Attach(componentType);
 			if (c is MonoBehaviour b && activeInHierarchy) Player.Wake(b);
 			return c;

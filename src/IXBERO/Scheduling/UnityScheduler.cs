@@ -108,9 +108,16 @@ namespace IXBERO.Scheduling
 				
 				if(_executor == null)	
 				{
-					_executor = executor.AddComponent<MonoBehaviour>();
+					_executor = executor.AddComponent<ScheduleExecutor>();
 				}
 			}
+		}
+		
+		/// <summary>
+		/// Runs the coroutines; the engine adds only classes derived from MonoBehaviour, never the base class itself.
+		/// </summary>
+		private class ScheduleExecutor : MonoBehaviour
+		{
 		}
 		
 		private void StopCoroutine(IEnumerator routine)
@@ -191,41 +198,46 @@ namespace IXBERO.Scheduling
 			/// </summary>
 			private IEnumerator Routine(IEnumerator routine)
 			{
-				while(routine.MoveNext())
+				try
 				{
-					object yielded = routine.Current;
+					while(routine.MoveNext())
+					{
+						object yielded = routine.Current;
 					
-					if(yielded == null) 
-					{
-						yield return null;
-					}
-					else if(yielded is IYieldStatement)
-					{
-						// Nested wrappers hand back their own Unity Coroutine here, so a routine
-						// can wait on another started routine.
-						yielded = ((IYieldStatement)yielded).UnityYieldable(_executor);
-						if(!_scheduler.IsSupportedYieldable(yielded))
+						if(yielded == null) 
 						{
-							// Unsupported values only warn and are still yielded, leaving Unity to
-							// treat them as it does.
-							Debug.LogWarning(string.Format("The coroutine '{0}' yielded '{1}' which is not supported by '{2}'!",_innerRoutine,yielded == null ? "null" : yielded,_scheduler));
-						}	
-						yield return yielded;
-					}
-					else
-					{
-						if(!_scheduler.IsSupportedYieldable(yielded))
-						{
-							Debug.LogWarning(string.Format("The coroutine '{0}' yielded '{1}' which is not supported by '{2}'!",_innerRoutine,yielded == null ? "null" : yielded,_scheduler));
+							yield return null;
 						}
-						yield return yielded;
+						else if(yielded is IYieldStatement)
+						{
+							// Nested wrappers hand back their own Unity Coroutine here, so a routine
+							// can wait on another started routine.
+							yielded = ((IYieldStatement)yielded).UnityYieldable(_executor);
+							if(!_scheduler.IsSupportedYieldable(yielded))
+							{
+								// Unsupported values only warn and are still yielded, leaving Unity to
+								// treat them as it does.
+								Debug.LogWarning(string.Format("The coroutine '{0}' yielded '{1}' which is not supported by '{2}'!",_innerRoutine,yielded == null ? "null" : yielded,_scheduler));
+							}	
+							yield return yielded;
+						}
+						else
+						{
+							if(!_scheduler.IsSupportedYieldable(yielded))
+							{
+								Debug.LogWarning(string.Format("The coroutine '{0}' yielded '{1}' which is not supported by '{2}'!",_innerRoutine,yielded == null ? "null" : yielded,_scheduler));
+							}
+							yield return yielded;
+						}
 					}
 				}
-				
-				// Runs only when the routine ends normally; an exception thrown inside it skips
-				// this, leaving it in the running set.
-				_scheduler.StopCoroutine(_innerRoutine);
-				_isRunning = false;
+				finally
+				{
+					// Runs when the routine ends, normally or by an exception thrown inside it, so
+					// it leaves the running set either way.
+					_scheduler.StopCoroutine(_innerRoutine);
+					_isRunning = false;
+				}
 			}
 		}
 	}
