@@ -156,6 +156,10 @@ public class CloudTests : SceneFixture
 		var list = new StorableList<string> { "z", "x", "y" };
 		Assert.Equal(new[] { "0", "1", "2" }, list.ToStorage().Keys);
 		Assert.Equal(list, RoundTrip(list, new StorableList<string> { "old" }));
+		var storedOutOfOrder = new Dictionary<string, object> { { "1", "x" }, { "2", "y" }, { "0", "z" } };
+		var restored = new StorableList<string>();
+		restored.FromStorage(storedOutOfOrder);
+		Assert.Equal(list, restored);
 
 		DateTime expires = new DateTime(2030, 1, 2, 3, 4, 5, DateTimeKind.Utc);
 		AccessToken token = RoundTrip(new AccessToken("t0k", "leaderboards", expires), new AccessToken());

@@ -50,9 +50,10 @@ namespace IXBERO.Storage
 		public void FromStorage(IDictionary<string, object> dict)
 		{
 			Clear();
-			foreach(object o in dict.Values)
+			// Each value is read by its position key, whatever order the dictionary enumerates in.
+			for(int i=0;i<dict.Count;i++)
 			{
-				Add((GenericType)o);	
+				Add((GenericType)dict[i.ToString()]);	
 			}
 		}
 
