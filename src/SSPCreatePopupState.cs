@@ -49,8 +49,9 @@ public class SSPCreatePopupState : PopupBaseState
         // closes.
         if (create.Error.HasValue) {
 	        CloseWithPopup(QuanoTro.LocalizeServerErrorCode(create.Error.Value));
+        } else {
+	        ClosePopup();
         }
-        ClosePopup();
     }
 
     public bool ValidDateInput(string username, string password) {

@@ -49,8 +49,9 @@ public class SSPLoginPopupState : PopupBaseState
         // closes.
         if (login.Error.HasValue) {
 	        CloseWithPopup(QuanoTro.LocalizeServerErrorCode(login.Error.Value));
+        } else {
+	        ClosePopup();
         }
-        ClosePopup();
     }
 
     public bool ValidDateInput(string username, string password) {
