@@ -310,10 +310,10 @@ public class TimerManager : MonoBehaviour
 		}
 		
 		// Starts from midnight today plus offset, then steps forward by interval until it is not
-		// in the past. A zero or negative interval with a past time never exits.
+		// in the past. A zero or negative interval can't step forward, so the time stays as it is.
 		DateTime time = now.Date.Add(offset);
 		
-		while (time.CompareTo(now) < 0)
+		while (interval > TimeSpan.Zero && time.CompareTo(now) < 0)
 			time = time.Add(interval);
 		
 		return CreateClockTimer(time, interval, action);
@@ -416,12 +416,12 @@ public class TimerManager : MonoBehaviour
 			if (timer.Repeating)
 			{
 				// Skips every missed interval so the timer fires at most once per frame. A zero
-				// interval never exits.
+				// or negative interval steps once, so such a timer fires every frame.
 				do
 				{
 					timer.FireTime = timer.FireTime.Add(timer.Interval);
 				}
-				while (timer.FireTime.CompareTo (now) <= 0);
+				while (timer.Interval > TimeSpan.Zero && timer.FireTime.CompareTo (now) <= 0);
 			}
 			else
 				timer.Cancel();
