@@ -131,7 +131,13 @@ public class HUDState : State {
 
         if (island != null) {
             island.gameState.ValueChanged -= GameStateValueChanged;
+            var saleManager = island.GetComponent<CIGSaleManager>();
+            if (saleManager != null) {
+                saleManager.SaleChanged -= OnSaleChanged;
+            }
         }
+
+        CIGSettings.Instance.ChristmasSettingChanged -= OnChristmasSettingChanged;
 
         if (videoAvailabilityRegistered) {
             LanvoRix.Singleton<DefaultVideoManager>.Instance.VideoAvailabilityChangedEvent -= OnVideoAvailabilityChanged;

@@ -134,7 +134,7 @@ public class ShopItem : MonoBehaviour
         PriceIcon.enabled = false;
         Lock.enabled = false;
         Button.enabled = false;
-        ImgButton.isEnabled = true;
+        ImgButton.isEnabled = false;
         IsNewBanner.enabled = false;
         NoAdsBanner.enabled = false;
         DiscountLabel.enabled = false;
@@ -219,6 +219,9 @@ public class ShopItem : MonoBehaviour
         int spriteNumber;
         bool isGold = false;
 
+        // The badge stays off unless the source items below show a cheaper reference pack.
+        DiscountLabel.enabled = false;
+        DiscountSprite.enabled = false;
 
         // Among the products with a nonzero price that hold this currency, the reference is the
         // one with the lowest absolute price; the first one wins a tie.
