@@ -68,7 +68,7 @@ public class CoreTests
 	}
 
 	[Fact]
-	public void ClockTimersRepeatAtMostOnceAFrameAndCancel()
+	public async System.Threading.Tasks.Task ClockTimersRepeatAtMostOnceAFrameAndCancel()
 	{
 		TimerManager timers = NewTimerManager();
 		int often = 0, hourly = 0, cancelled = 0, zero = 0;
@@ -76,16 +76,15 @@ public class CoreTests
 		timers.CreateClockTimer(DateTime.UtcNow.AddSeconds(-1), TimeSpan.FromHours(1), () => hourly++);
 		timers.CreateClockTimer(DateTime.Now.AddSeconds(-1), () => cancelled++).Cancel();
 
-		// A zero interval from midnight can't step forward: created and run on another thread, so a hang fails the test.
-		bool ended = System.Threading.Tasks.Task.Run(() => {
+		// A zero interval from midnight can't step forward: created and run on another thread, so a hang times out.
+		await System.Threading.Tasks.Task.Run(() => {
 			timers.CreateClockTimer(DateTimeKind.Utc, TimeSpan.Zero, TimeSpan.Zero, () => zero++);
 			for (int i = 0; i < 3; i++) {
 				System.Threading.Thread.Sleep(20);
 				Frames(1);
 			}
-		}).Wait(TimeSpan.FromSeconds(10));
+		}).WaitAsync(TimeSpan.FromSeconds(10));
 
-		Assert.True(ended);
 		Assert.Equal(3, zero);
 		Assert.Equal(3, often);
 		Assert.Equal(1, hourly);
