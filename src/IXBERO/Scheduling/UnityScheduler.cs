@@ -114,7 +114,8 @@ namespace IXBERO.Scheduling
 		}
 		
 		/// <summary>
-		/// Runs the coroutines; the engine adds only classes derived from MonoBehaviour, never the base class itself.
+		/// Runs the coroutines; the engine adds only classes derived from MonoBehaviour, never the
+		/// base class itself.
 		/// </summary>
 		private class ScheduleExecutor : MonoBehaviour
 		{
